@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum GestureEnum {
-    DOWN,
-    MOVING,
-    RELEASE
-};
-
 /// <summary>
 /// Reports swipes in four directions. A swipe is counted each time the move from the last anchor
 /// passes swipeThreshold pixels, so one drag can fire several swipes.

@@ -1,0 +1,7 @@
+public enum SpinState
+{
+    Idle,
+    Running,
+    Breaked,
+    Stopping
+}
