@@ -95,18 +95,37 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; private set; }
+        static double scaledTime;
+        static double realTime;
+
+        public static float time
+        {
+            get { return Tick(scaledTime); }
+        }
+
+        public static float realtimeSinceStartup
+        {
+            get { return Tick(realTime); }
+        }
+
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
-        internal static void Advance(float frame)
+        /// <summary>
+        /// The clocks read in steps of 1/1024 s, which a float holds exactly, so a span of whole seconds reads exactly.
+        /// </summary>
+        static float Tick(double seconds)
         {
-            unscaledDeltaTime = frame;
-            deltaTime = frame * timeScale;
-            time += deltaTime;
-            realtimeSinceStartup += frame;
+            return (float)(Math.Round(seconds * 1024) / 1024);
+        }
+
+        internal static void Advance(double frame)
+        {
+            unscaledDeltaTime = (float)frame;
+            deltaTime = (float)(frame * timeScale);
+            scaledTime += frame * timeScale;
+            realTime += frame;
         }
     }
 
