@@ -117,12 +117,15 @@ public class UserStrategy
 	public static void VisitCommunity()
 	{
 		int curTime = TimeUtil.GetCurentUnixTimeStamp ();
-		PlayerPrefs.SetInt (PREF_KEY_VISIT_COMMUNITY_TIME, curTime);
 		
-		// VisitCommunity adds to the stored count without first clearing the previous period. So
-		// it only works with the reset above if the count is read through
-		// GetRemainingVisitCommunityCount.
+		// A visit on a later day than the stored visit time starts the count again, as
+		// GetRemainingVisitCommunityCount reads it.
 		int visitedCount = PlayerPrefs.GetInt (PREF_KEY_VISIT_COMMUNITY_COUNT, 0);
+		if (PlayerPrefs.HasKey (PREF_KEY_VISIT_COMMUNITY_TIME)
+			&& TimeUtil.IsLater (curTime, PlayerPrefs.GetInt (PREF_KEY_VISIT_COMMUNITY_TIME))) {
+			visitedCount = 0;
+		}
+		PlayerPrefs.SetInt (PREF_KEY_VISIT_COMMUNITY_TIME, curTime);
 		PlayerPrefs.SetInt (PREF_KEY_VISIT_COMMUNITY_COUNT, visitedCount + 1);
 		PlayerPrefs.Save ();
 	}
