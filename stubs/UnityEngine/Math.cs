@@ -162,9 +162,5 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
-        public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
-        public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 }

@@ -67,16 +67,12 @@ namespace UnityEngine
     {
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
-        bool sleeping;
 
+        /// <summary>
+        /// No body is simulated, so there is nothing to put to sleep.
+        /// </summary>
         public void Sleep()
         {
-            sleeping = true;
-        }
-
-        public bool IsSleeping()
-        {
-            return sleeping;
         }
     }
 
