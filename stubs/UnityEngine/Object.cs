@@ -76,8 +76,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var created = new List<GameObject>();
-            GameObject copy = CreateCopies(source, map, created);
+            GameObject copy = CreateCopies(source, map);
             foreach (var pair in map.ToList())
             {
                 if (pair.Key is Component c)
@@ -88,7 +87,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static GameObject CreateCopies(GameObject source, Dictionary<Object, Object> map, List<GameObject> created)
+        static GameObject CreateCopies(GameObject source, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(source.name, source.transform.GetType(), false);
             copy.tag = source.tag;
@@ -105,7 +104,7 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform.children)
             {
-                GameObject childCopy = CreateCopies(child.gameObject, map, created);
+                GameObject childCopy = CreateCopies(child.gameObject, map);
                 childCopy.transform.Attach(copy.transform);
             }
             return copy;
