@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.LiveObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+            return Engine.ActiveObjects().FirstOrDefault(go => go.name == name);
         }
 
         /// <summary>

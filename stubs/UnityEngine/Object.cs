@@ -194,9 +194,8 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Engine.LiveObjects())
+            foreach (GameObject go in Engine.ActiveObjects())
             {
-                if (!go.activeInHierarchy) continue;
                 if (go is T found) return found;
                 T c = go.GetComponent<T>();
                 if (c != null) return c;

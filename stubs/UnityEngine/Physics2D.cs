@@ -80,8 +80,7 @@ namespace UnityEngine
     {
         static IEnumerable<BoxCollider2D> Colliders()
         {
-            return Engine.LiveObjects().Where(go => go.activeInHierarchy)
-                .SelectMany(go => go.components.OfType<BoxCollider2D>()).Where(c => c.enabled);
+            return Engine.ActiveObjects().SelectMany(go => go.components.OfType<BoxCollider2D>()).Where(c => c.enabled);
         }
 
         /// <summary>

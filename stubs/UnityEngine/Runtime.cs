@@ -251,7 +251,7 @@ namespace UnityEngine
         {
             get
             {
-                return Engine.LiveObjects().Where(go => go.activeInHierarchy && go.CompareTag("MainCamera"))
+                return Engine.ActiveObjects().Where(go => go.CompareTag("MainCamera"))
                     .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null);
             }
         }
