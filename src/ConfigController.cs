@@ -25,7 +25,7 @@ public static class ConfigController
         return GetInt("stickman_level_test");
     }
 
-    private static int GetInt(string key)
+    public static int GetInt(string key)
     {
         return JSON.Parse(PlatformUtils.getConfigString(1) ?? "{}")[key].AsInt;
     }

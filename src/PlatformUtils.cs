@@ -1,4 +1,3 @@
-using SimpleJSON;
 using UnityEngine;
 using Utils;
 
@@ -107,6 +106,6 @@ public static class PlatformUtils
 
     public static bool IsHideStickmanStage()
     {
-        return JSON.Parse(getConfigString(1) ?? "{}")["hide_stickman_stage"].AsInt == 1;
+        return ConfigController.GetInt("hide_stickman_stage") == 1;
     }
 }
