@@ -95,8 +95,8 @@ public class UserStrategy
 
 	/// <summary>
 	/// Three community visits are allowed. The count resets when TimeUtil.IsLater says the stored
-	/// visit time is behind now. The reset happens only in this read, and the stored count is left
-	/// as it is.
+	/// visit time is behind now. This read leaves the stored count as it is; VisitCommunity starts it
+	/// again on a later day.
 	/// </summary>
 	public static int GetRemainingVisitCommunityCount()
 	{

@@ -9,7 +9,7 @@ namespace com.fortune.sim.game.cash.platform
         public static bool AdFree { get; set; }
         public static bool SuperiorBundleUnlocked { get; set; }
         public static string RemoteConfig { get; set; } = "{}";
-        public static bool SettingsOpened { get; private set; }
+        public static int ConfigReads { get; private set; }
 
         public static void reportEvent(string category, string action, string label)
         {
@@ -38,12 +38,13 @@ namespace com.fortune.sim.game.cash.platform
 
         public static string getConfigString(int id)
         {
-            return id == 1 ? RemoteConfig : null;
+            if (id != 1) return null;
+            ConfigReads++;
+            return RemoteConfig;
         }
 
         public static void openSettings()
         {
-            SettingsOpened = true;
             Console.WriteLine("[native] settings page opened");
         }
     }

@@ -28,7 +28,8 @@ public class PathInfo
             Vector2 from = points[i - 1];
             float length = Vector2.Distance(from, points[i]);
             float along = 0;
-            while (length - along >= spacing - sinceLast)
+            // The tolerance keeps float rounding over many steps from losing a point that falls on a corner or the end.
+            while (length - along >= spacing - sinceLast - 1e-4f)
             {
                 along += spacing - sinceLast;
                 last = from + (points[i] - from) * (along / length);

@@ -59,7 +59,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; set; }
-        public Vector2 point { get; set; }
         public float distance { get; set; }
     }
 
@@ -94,7 +93,7 @@ namespace UnityEngine
             {
                 float t = c.Intersect(start, end);
                 if (t < 0) continue;
-                hits.Add(new RaycastHit2D { collider = c, point = start + (end - start) * t, distance = t * length });
+                hits.Add(new RaycastHit2D { collider = c, distance = t * length });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

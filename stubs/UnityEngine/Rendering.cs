@@ -36,10 +36,7 @@ namespace UnityEngine
     {
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
-
-        public Shader shader { get; set; }
     }
 
     public class Renderer : Component

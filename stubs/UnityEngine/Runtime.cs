@@ -323,11 +323,6 @@ namespace UnityEngine
         {
             return random.Next(minInclusive, maxExclusive);
         }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -90,8 +90,9 @@ public class DrawTests
         Engine.Frame();
 
         LineRenderer line = Lines().Single();
-        Assert.True(line.positionCount >= 20);
+        Assert.Equal(21, line.positionCount);
         Assert.Equal(-2f, line.GetPosition(0).x, 3);
+        Assert.Equal(2f, line.GetPosition(20).x, 3);
         for (int i = 1; i < line.positionCount; i++)
         {
             Assert.Equal(0.2f, Vector3.Distance(line.GetPosition(i - 1), line.GetPosition(i)), 3);

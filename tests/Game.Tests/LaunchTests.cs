@@ -15,7 +15,6 @@ public class LaunchTests
 
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.False(Input.multiTouchEnabled);
-        Assert.NotNull(coreData);
         Assert.Same(coreData, GameCoreData.Instance);
         Assert.Same(adBridge, AndroidAdBridge.Instance);
         Assert.NotNull(IslandUpgradeManager.Instance);

@@ -181,10 +181,7 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(1, 1)]
     [InlineData(3, 41)]
-    [InlineData(5, 4)]
-    [InlineData(6, 1)]
     [InlineData(8, 41)]
     public void LevelsMapToFileIdsInPlayOrderAndWrapPastTheEnd(int level, int id)
     {

@@ -194,17 +194,12 @@ public class NativeTests
     {
         int uploads = 0;
         Reg.EventDispatcher.AddEventListener("video_uploaded", e => uploads++);
-        UnityPlatform.RemoteConfig = "{\"continue_page_enable\":1}";
-        try
-        {
-            AndroidAdBridge.Instance.OnReUpdate();
-            UnityPlayer.UnitySendMessage("AndroidAdBridge", "OnVideoUploaded", null);
-            Assert.Equal(1, ConfigController.IsContinuePageEnable());
-        }
-        finally
-        {
-            UnityPlatform.RemoteConfig = "{}";
-        }
+        int reads = UnityPlatform.ConfigReads;
+
+        AndroidAdBridge.Instance.OnReUpdate();
+        UnityPlayer.UnitySendMessage("AndroidAdBridge", "OnVideoUploaded", null);
+
+        Assert.Equal(reads + 1, UnityPlatform.ConfigReads);
         Assert.Equal(1, uploads);
     }
 
