@@ -184,6 +184,7 @@ public class HomeSpin : MonoBehaviour
                         break;
                     case SpinResult.Energy:
                         GameRecord.AddEnergy(1);
+                        isToUpdateEnergyProgress = true;
                         break;
                     default:
                         break;

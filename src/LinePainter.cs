@@ -130,6 +130,7 @@ public class LinePainter : MonoBehaviour {
                 
                 pointsList.Add(wp);
                 if (tempLine != null) {
+                    Destroy(tempLine.material);
                     Destroy(tempLine.gameObject);
                     tempLine = null;
                 }
@@ -239,6 +240,7 @@ public class LinePainter : MonoBehaviour {
             return;
         }
         if (tempLine != null) {
+            Destroy(tempLine.material);
             Destroy(tempLine.gameObject);
             tempLine = null;
         }
@@ -328,7 +330,9 @@ public class LinePainter : MonoBehaviour {
         }
         if (!autoWakeup) {
             // 前一个是物理检测武装后，后一个是自动武装而垮掉的，这里要判断一下， 只有是用户画的才垮掉
-            Destroy(line);
+            if (line != null) {
+                Destroy(line.gameObject);
+            }
         }
 
         Color c = InkColorManager.Instance.LineColor;

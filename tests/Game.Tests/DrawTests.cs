@@ -105,6 +105,21 @@ public class DrawTests
     }
 
     [Fact]
+    public void HintWithoutWakeUpRemovesTheDrawnLineAndLeavesItsOwnAsleep()
+    {
+        LinePainter painter = Game(1);
+        App.Run(Draw((0, 0), (1, 0)) + ";release");
+
+        painter.UseHint(App.Find<SensitiveZone>("HintZone"), false);
+        Engine.Frame();
+
+        LineRenderer line = Assert.Single(Lines());
+        Assert.Equal(21, line.positionCount);
+        Assert.All(Segments(line), c => Assert.False(c.enabled));
+        Assert.Equal(0f, line.GetComponent<Rigidbody2D>().gravityScale);
+    }
+
+    [Fact]
     public void StepThroughAReleasedLineIsOnlyPreviewed()
     {
         Game(1);
