@@ -331,6 +331,7 @@ public class LinePainter : MonoBehaviour {
         if (!autoWakeup) {
             // 前一个是物理检测武装后，后一个是自动武装而垮掉的，这里要判断一下， 只有是用户画的才垮掉
             if (line != null) {
+                Destroy(line.material);
                 Destroy(line.gameObject);
             }
         }
