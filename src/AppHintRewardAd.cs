@@ -8,36 +8,36 @@ using System;
 public class AppHintRewardAd
 {
     /// <summary>
-    /// These numbers are the view ids passed to native code. They are not contiguous and must stay
-    /// unique.
+    /// The view ids passed to native code come from AdViewIDConstants. They are not contiguous and
+    /// must stay unique.
     /// </summary>
     static AppHintRewardAd()
     {
-        LoginReward = new AppHintRewardAd(27);
-        Double = new AppHintRewardAd(7);
-        GetInk = new AppHintRewardAd(3);
-        GiftInk = new AppHintRewardAd(4);
-        Hint = new AppHintRewardAd(5);
-        SupplyInk = new AppHintRewardAd(6);
-        ChallengeMode = new AppHintRewardAd(8);
-        InkBottlesShop = new AppHintRewardAd(21);
-        LuckySpin = new AppHintRewardAd(10);
-        ChapterReward = new AppHintRewardAd(11);
-        Hint3Fail = new AppHintRewardAd(12);
-        ChallengeContinue = new AppHintRewardAd(13);
-        ChallengeContinue2 = new AppHintRewardAd(19);
-        ChallengeReward = new AppHintRewardAd(16);
-        PlayingFreeCoins = new AppHintRewardAd(14);
-        WatchCommunity = new AppHintRewardAd(17);
-        NoAds = new AppHintRewardAd(20);
-        FloatLuckySpin = new AppHintRewardAd(22);
-        FreeCoins = new AppHintRewardAd(23);
-        FloatHint = new AppHintRewardAd(24);
-        Boost = new AppHintRewardAd(29);
-        FloatPig = new AppHintRewardAd(28);
-        TopHint = new AppHintRewardAd(30);
-        ScratchCard = new AppHintRewardAd(31);
-        SkipLevel = new AppHintRewardAd(32);
+        LoginReward = new AppHintRewardAd(AdViewIDConstants.LoginReward);
+        Double = new AppHintRewardAd(AdViewIDConstants.Double);
+        GetInk = new AppHintRewardAd(AdViewIDConstants.GetInk);
+        GiftInk = new AppHintRewardAd(AdViewIDConstants.GiftInk);
+        Hint = new AppHintRewardAd(AdViewIDConstants.Hint);
+        SupplyInk = new AppHintRewardAd(AdViewIDConstants.SupplyInk);
+        ChallengeMode = new AppHintRewardAd(AdViewIDConstants.Challenge);
+        InkBottlesShop = new AppHintRewardAd(AdViewIDConstants.InkBottlesShop);
+        LuckySpin = new AppHintRewardAd(AdViewIDConstants.LuckySpin);
+        ChapterReward = new AppHintRewardAd(AdViewIDConstants.ChapterReward);
+        Hint3Fail = new AppHintRewardAd(AdViewIDConstants.Hint3Fail);
+        ChallengeContinue = new AppHintRewardAd(AdViewIDConstants.ChallengesContinue);
+        ChallengeContinue2 = new AppHintRewardAd(AdViewIDConstants.ChallengesContinue2);
+        ChallengeReward = new AppHintRewardAd(AdViewIDConstants.ChallengeReward);
+        PlayingFreeCoins = new AppHintRewardAd(AdViewIDConstants.PlayingFreeCoins);
+        WatchCommunity = new AppHintRewardAd(AdViewIDConstants.WatchCommunity);
+        NoAds = new AppHintRewardAd(AdViewIDConstants.NoAds);
+        FloatLuckySpin = new AppHintRewardAd(AdViewIDConstants.FloatLuckySpin);
+        FreeCoins = new AppHintRewardAd(AdViewIDConstants.FreeCoins);
+        FloatHint = new AppHintRewardAd(AdViewIDConstants.FloatHint);
+        Boost = new AppHintRewardAd(AdViewIDConstants.Boost);
+        FloatPig = new AppHintRewardAd(AdViewIDConstants.FloatPig);
+        TopHint = new AppHintRewardAd(AdViewIDConstants.TopHint);
+        ScratchCard = new AppHintRewardAd(AdViewIDConstants.ScratchCard);
+        SkipLevel = new AppHintRewardAd(AdViewIDConstants.SkipLevel);
 
     }
 
