@@ -180,9 +180,9 @@ public class AttackWinDialog : Dialog<AttackWinDialogContext>
 
         var emission = gainsCoinsEffect.emission;
         // Burst index 1 is edited, so the prefab's emission must define at least two bursts.
-        ParticleSystem.Burst evt = emission.GetBurst(1);
-        evt.count = animNum;
-        emission.SetBurst(1,evt);
+        ParticleSystem.Burst burst = emission.GetBurst(1);
+        burst.count = animNum;
+        emission.SetBurst(1,burst);
         gainsCoinsEffect.Play();
 
         // Coins are credited at once, not when the animation finishes.

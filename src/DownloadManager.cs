@@ -58,10 +58,10 @@ public class DownloadManager {
 
     public static string GetLocalFile(string url) {
         var ext = Path.GetExtension(url);
-        var id = Encoding.UTF8.GetBytes(url);
+        var urlBytes = Encoding.UTF8.GetBytes(url);
         // '/' would make a directory separator, so it is replaced with '_'. '+' and '=' stay as
         // they are.
-        var base64 = Convert.ToBase64String(id).Replace('/', '_');
+        var base64 = Convert.ToBase64String(urlBytes).Replace('/', '_');
         return Application.persistentDataPath + "/" +  PREFIX + base64 + ext;
     }
 

@@ -81,7 +81,7 @@ public class HomeSpin : MonoBehaviour
         }
         else if (state == SpinState.Stopping)
         {
-            SpinToTarget2();
+            SpinToTarget();
         }
 
         // This runs in every state, so energy restores and the label keep ticking while the wheel
@@ -254,7 +254,7 @@ public class HomeSpin : MonoBehaviour
         // deceleration depends on frame rate. Example: after 100 frames the speed is 600*0.992^100
         // ≈ 268.
         currentSpeed = currentSpeed * 0.992f;
-        // The last Breaked speed becomes v0 for the linear stop in SpinToTarget2.
+        // The last Breaked speed becomes v0 for the linear stop in SpinToTarget.
         speedBeginToTarget = currentSpeed;
         Debug.Log("+++++++++++++++++++++++++++++ currentSpeed:" + currentSpeed);
 
@@ -264,7 +264,7 @@ public class HomeSpin : MonoBehaviour
         wheel.transform.eulerAngles = angle;
     }
 
-    private void SpinToTarget2()
+    private void SpinToTarget()
     {
         Vector3 angle = wheel.transform.rotation.eulerAngles;
 

@@ -103,8 +103,8 @@ public class LinePainter : MonoBehaviour {
                     // A segment crossing any enabled, solid collider is not committed; it is only
                     // shown as a translucent preview, and the last accepted point stays the
                     // anchor.
-                    var gets = Physics2D.LinecastAll(lastPos, wp);
-                    if (gets.Exists(hit => hit.collider != null && hit.collider.enabled && !hit.collider.isTrigger)) {
+                    var hits = Physics2D.LinecastAll(lastPos, wp);
+                    if (hits.Exists(hit => hit.collider != null && hit.collider.enabled && !hit.collider.isTrigger)) {
                         if (tempLine == null) {
                             Color c = new Color(22/255f, 22/255f, 22/255f, 0.5f);
                             tempLine = new GameObject("TempLine").AddComponent<LineRenderer>();

@@ -81,17 +81,17 @@ public class SpinClaim : MonoBehaviour
         InitImageScale(centerImage, 0f);
 
         float duration = 1.0f;
-        Sequence mIndentifyPop = DOTween.Sequence();
-        mIndentifyPop.Append(background.DOFade(endValue: 0.4f, duration: duration));
-        mIndentifyPop.Join(shinning.DOFade(endValue: 1f, duration: duration));
-        mIndentifyPop.Join(shinning.rectTransform.DOScale(new Vector3(1, 1, 1), duration));
+        Sequence showSequence = DOTween.Sequence();
+        showSequence.Append(background.DOFade(endValue: 0.4f, duration: duration));
+        showSequence.Join(shinning.DOFade(endValue: 1f, duration: duration));
+        showSequence.Join(shinning.rectTransform.DOScale(new Vector3(1, 1, 1), duration));
         // Starts the center image pop 0.4 s into the one-second background fade.
-        mIndentifyPop.InsertCallback(atPosition: duration / 2.5f, callback: () =>
+        showSequence.InsertCallback(atPosition: duration / 2.5f, callback: () =>
         {
             //To show Image
-            Sequence mIndentifyTextPop = DOTween.Sequence();
-            mIndentifyTextPop.Append(centerImage.DOFade(endValue: 1f, duration: duration / 3).SetEase(Ease.OutBack));
-            mIndentifyTextPop.Join(centerImage.rectTransform.DOScale(new Vector3(1, 1, 1), duration: duration / 3).SetEase(Ease.OutBack));
+            Sequence centerImagePop = DOTween.Sequence();
+            centerImagePop.Append(centerImage.DOFade(endValue: 1f, duration: duration / 3).SetEase(Ease.OutBack));
+            centerImagePop.Join(centerImage.rectTransform.DOScale(new Vector3(1, 1, 1), duration: duration / 3).SetEase(Ease.OutBack));
         });
 
         if (isAutoClaim)

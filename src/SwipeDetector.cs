@@ -99,7 +99,7 @@ public class SwipeDetector : MonoBehaviour
 
     void CheckSwipe() {
         //Check if Vertical swipe
-        if (verticalMove() > swipeThreshold && verticalMove() > horizontalValMove()) {
+        if (verticalMove() > swipeThreshold && verticalMove() > horizontalMove()) {
             if (fingerDown.y - fingerUp.y > 0) {
                 OnSwipeUp();
             } else if (fingerDown.y - fingerUp.y < 0) {
@@ -110,7 +110,7 @@ public class SwipeDetector : MonoBehaviour
             fingerUp = fingerDown;
         }
         //Check if Horizontal swipe
-        else if (horizontalValMove() > swipeThreshold && horizontalValMove() > verticalMove()) {
+        else if (horizontalMove() > swipeThreshold && horizontalMove() > verticalMove()) {
             if (fingerDown.x - fingerUp.x > 0) {
                 OnSwipeRight();
             } else if (fingerDown.x - fingerUp.x < 0) {
@@ -124,7 +124,7 @@ public class SwipeDetector : MonoBehaviour
         return Mathf.Abs(fingerDown.y - fingerUp.y);
     }
 
-    float horizontalValMove() {
+    float horizontalMove() {
         return Mathf.Abs(fingerDown.x - fingerUp.x);
     }
 
