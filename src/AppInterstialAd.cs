@@ -3,10 +3,6 @@
 /// </summary>
 public class AppInterstialAd
 {
-    public AppInterstialAd()
-    {
-    }
-
     public static void LoadAd(int viewId)
     {
         if (PlatformUtils.IsAdFreeUser() || PlatformUtils.IsSuperiorBundleUnlocked())

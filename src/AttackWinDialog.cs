@@ -30,10 +30,6 @@ public class AttackWinDialog : Dialog<AttackWinDialogContext>
     /// </summary>
     bool resumeGameOnDestroy = true; 
 
-    public AttackWinDialog() {
-        
-    }
-
     public override void Show()
     {
         base.Show();

@@ -20,9 +20,6 @@ public class Dialog : MonoBehaviour
     /// </summary>
     static Stack<Dialog> dialogs = new Stack<Dialog>();
 
-    public Dialog() { }
-
-
     /// <summary>
     /// 尝试关闭当前打开对话框。从栈顶开始尝试关闭，跳过栈中已被销毁的对话框。false表示没有任何对话框打开。
     /// </summary>
@@ -101,8 +98,6 @@ public class Dialog<T> : Dialog where T : DialogContext
 {
     protected T dialogContext;
 
-
-    public Dialog() { }
 
     public void ShowWithContext(T context)
     {

@@ -310,8 +310,7 @@ public class LinePainter : MonoBehaviour {
 
     // 计算线的质量
     private float CalculateMass(float length) {
-        float mass = 0;
-        mass = length;
+        float mass = length;
         if (length < 0.5f) mass = 0.5f;
         return mass;
     }

@@ -14,14 +14,9 @@ public class LoadingDialog : Dialog
     /// </summary>
     static LoadingDialog loadingPanel;
 
-    public LoadingDialog()
-    {
-    }
-
     public static void ShowDialog(float dismissTime, System.Action dismissCallback)
     {
-        LoadingDialog dialog;
-        dialog = (LoadingDialog)DialogUtil.ShowDialog("LoadingPanel");
+        LoadingDialog dialog = (LoadingDialog)DialogUtil.ShowDialog("LoadingPanel");
         dialog.StartAutoDismiss(dismissTime, dismissCallback);
     }
 

@@ -10,10 +10,6 @@ using UnityEngine;
 public class Timer
 {
 
-    public Timer()
-    {
-    }
-
     public static void Schedule(float delay, Action task, MonoBehaviour behaviour)
     {
         behaviour.StartCoroutine(DoTask(task, delay));
